@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class FPSBulletMarkManager : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class FPSBulletMarkers : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FPSCameraAnimations : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
