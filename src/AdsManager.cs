@@ -152,8 +152,9 @@ public class AdsManager : MonoBehaviour
 		string type = args.Type;
 		double amount = args.Amount;
 		Debug.Log("HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " " + type);
-		// Writes GetReward = "true", and Save flushes it so the flag survives an immediate quit.
-		PlayerPrefs.SetString("GetReward", "true");
+		// Writes GiveReward = "True", the flag MainMenuManager reads, and Save flushes it so the
+		// flag survives an immediate quit.
+		PlayerPrefs.SetString("GiveReward", "True");
 		PlayerPrefs.Save();
 	}
 
@@ -304,8 +305,7 @@ public class AdsManager : MonoBehaviour
 					if (result == ShowResult.Finished)
 					{
 						Debug.Log("Watched full Video . Result was :: " + result);
-						// This path writes GiveReward = "True", a different key and casing from
-						// GetReward = "true" in the AdMob handler.
+						// The same GiveReward = "True" flag as the AdMob handler writes.
 						PlayerPrefs.SetString("GiveReward", "True");
 						PlayerPrefs.Save();
 					}

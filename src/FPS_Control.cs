@@ -130,6 +130,44 @@ public class FPS_Control : MonoBehaviour {
 	}
 
     /// <summary>
+    /// One physics step: ground check, crouch and jump input, movement, then the player's state,
+    /// stamina, crouch shape, ground sticking and the footsteps while grounded.
+    /// </summary>
+	void FixedUpdate(){
+
+		GroundCheck();
+
+		if(_localInputManager.isCrouching){
+			_crouched = !_crouched;
+		}
+
+		if(_localInputManager.isJumping && _isGrounded){
+			_jump = true;
+		}
+
+		if(_isGrounded || _airControl){
+			Vector2 _localInput = _localInputManager.GetMovementInput();
+			Vector3 _desiredMove = (transform.forward * _localInput.y + transform.right * _localInput.x) * UpdateCurrentSpeed();
+			localrigidbody.velocity = new Vector3(_desiredMove.x, localrigidbody.velocity.y, _desiredMove.z);
+		}
+
+		if(_jump){
+			_jump = false;
+			_jumping = true;
+			localrigidbody.AddForce(new Vector3(0F, _jumpForce, 0F), ForceMode.Impulse);
+		}
+
+		setPlayerState();
+		updateStaminaAmmount();
+		checkCrouchedState();
+		StickToGroundHelper();
+
+		if(_isGrounded){
+			_localFootStepsManager.footStepsProcessing();
+		}
+	}
+
+    /// <summary>
     /// Sets the state of the player.
     /// Affects the player's animations
     /// </summary>

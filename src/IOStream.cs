@@ -69,7 +69,8 @@ public class IOStream : MonoBehaviour
 
     public static void addItem(StoreContentType _contentType, int _itemCount)
     {
-        PlayerPrefs.SetInt(_contentType.ToString(), PlayerPrefs.GetInt(_contentType.ToString(), 0) + _itemCount);
+        int _currentCount = _contentType == StoreContentType.HEALTH_KIT ? getAvailableMedicKits() : PlayerPrefs.GetInt(_contentType.ToString(), 0);
+        PlayerPrefs.SetInt(_contentType.ToString(), _currentCount + _itemCount);
     }
 
     public static bool isArmorAvailable()

@@ -11,6 +11,16 @@ public class SplashLoader : MonoBehaviour
 	private string _sceneNameToLoad = "MainMenu";
 	[SerializeField]
 	private bool _autoSceneActivation;
+	[SerializeField, Header ("Ads Settings")]
+	private string _admobBannerID;
+	[SerializeField]
+	private string _admobInterstitialID;
+	[SerializeField]
+	private string _admobRewardedVideoID;
+	[SerializeField]
+	private string _heyzapID;
+	[SerializeField]
+	private string _unityAdsID;
 
 	private AsyncOperation _mainMenuLoader;
 
@@ -34,6 +44,11 @@ public class SplashLoader : MonoBehaviour
 
 	private void loadGameAdds()
 	{
+		AdsManager.Instance.initAdmobBanner (_admobBannerID);
+		AdsManager.Instance.initAdmobInterstitial (_admobInterstitialID);
+		AdsManager.Instance.RequestRewardBasedVideo (_admobRewardedVideoID);
+		AdsManager.Instance.initHeyzap (_heyzapID);
+		AdsManager.Instance.InitUnityadd (_unityAdsID);
 		// Invoke counts scaled time, so with the default 5 the splash stays up at least 5 seconds.
 		Invoke("SwitchScene", _loadingInterval);
 	}
