@@ -18,8 +18,8 @@ public static partial class Scenes
 		AudioMixerSnapshot[] snapshots = { new AudioMixerSnapshot("Normal"), new AudioMixerSnapshot("Music_Mute"), new AudioMixerSnapshot("Sound_Mute"), new AudioMixerSnapshot("Mute") };
 		GameObject audio = Obj("Audio Manager", tag: "Audio Manager");
 		Add<AudioManager>(audio, "_snapShotsMain", snapshots, "_gameplayAudioSource", Source("Music", audio), "_ambienceAudioSource", Source("Ambience", audio),
-			"_userInterfaceAudioSource", Source("Interface", audio), "_ambienceClips", Clips("Morning Ambience", "Noon Ambience", "Evening Ambience"),
-			"_gameplayClips", Clips("Desert Theme", "Mountain Theme"),
+			"_userInterfaceAudioSource", Source("Interface", audio), "_ambienceClips", new[] { Clip("Morning Ambience", 120f), Clip("Noon Ambience", 120f), Clip("Evening Ambience", 120f) },
+			"_gameplayClips", new[] { Clip("Desert Theme", 120f), Clip("Mountain Theme", 120f) },
 			"_userInterfaceClips", Clips("Main Click", "Inner Click", "Start Game", "Window Open", "Window Close", "Coin Purchase", "Dollar Purchase", "Swipe"));
 		Add<TOD_Manager>(Obj("TOD Manager", tag: "TOD Manager"), "_localSkyManager", Add<TOD_Sky>(Obj("Sky")));
 
@@ -90,8 +90,8 @@ public static partial class Scenes
 			"_localInputManager", input, "_localFootStepsManager", footsteps, "_runMultiplier", 2f, "_breathingClip", Clip("Breathing", 4f));
 		Set(footsteps, "_localFPSControl", control, "_localAudioManager", sounds, "_footstepLayering", (LayerMask)(-1), "_walkingStepLength", 0.5f,
 			"_runningStepLength", 0.3f, "_crouchingStepLenght", 0.8f, "_getSurfaceType", true,
-			"_footstepTypes", new[] { "Generic", "Concrete", "Metal", "Gravel", "Wood" }.Select(s => Set(new Footstep(), "_localAudioClipsArray", Clips(s + " Step 1", s + " Step 2"),
-				"_walkingVolume", 0.5f, "_runningVolume", 0.8f, "_crouchingVolume", 0.2f)).ToArray());
+			"_footstepTypes", new[] { "Generic", "Concrete", "Metal", "Gravel", "Wood" }.Select((s, i) => Set(new Footstep(), "_localAudioClipsArray", Clips(s + " Step 1", s + " Step 2"),
+				"_walkingVolume", 0.3f + 0.1f * i, "_runningVolume", 0.5f + 0.1f * i, "_crouchingVolume", 0.1f + 0.1f * i)).ToArray());
 		GameObject armor = Obj("Armor Panel", hud, active: false);
 		Add<PlayerHealth>(player, "_playerHealthUIReference", Label("Health", hud, "100"), "_playerArmorUIReference", Label("Armor", armor, "000"),
 			"_playerHealthRestoreUIReference", Label("Medic Kits", hud), "_bloodSprite", blood, "_bloodVisibilityDecreaseDamping", 1f,
