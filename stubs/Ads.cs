@@ -94,13 +94,20 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		readonly string unit;
+		bool shown;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { unit = adUnitId; }
 
 		public void LoadAd(AdRequest request) { Host.Print("[AdMob] banner requested for " + unit); }
+		public void Show() { Shown(true); }
+		public void Hide() { Shown(false); }
 
-		public void Show() { Host.Print("[AdMob] banner shown"); }
-		public void Hide() { Host.Print("[AdMob] banner hidden"); }
+		void Shown(bool value)
+		{
+			if (shown != value)
+				Host.Print("[AdMob] banner " + (value ? "shown" : "hidden"));
+			shown = value;
+		}
 
 		public void Destroy() { Host.Print("[AdMob] banner destroyed"); }
 	}

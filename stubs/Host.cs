@@ -323,7 +323,7 @@ namespace UnityEngine
 			try { more = c.routine.MoveNext(); }
 			catch (Exception e)
 			{
-				Debug.LogError(e.GetType().Name + ": " + e.Message + " in a coroutine of " + c.owner.GetType().Name + e.StackTrace);
+				Debug.LogError(e.GetType().Name + ": " + e.Message + " in a coroutine of " + c.owner.GetType().Name);
 				more = false;
 			}
 			if (!more)
