@@ -45,7 +45,7 @@ public static partial class Scenes
 		GameObject root = Obj("UI Root");
 		Camera ui = Add<Camera>(Obj("UICamera", root, new Vector3(0f, -100f, 0f)));
 		GameObject main = Obj("MainBG", root);
-		TweenAlpha mainBG = Add<TweenAlpha>(main, "duration", 0.5f, "from", 1f, "to", 0f);
+		TweenAlpha mainBG = Tween(main, 0.5f);
 		Label("Title", main, "Sniper: Main Menu");
 		GameObject tapNotification = Label("Tap Notification", main, "Tap a level to play").gameObject;
 		UISprite music = Icon("Music", main, "music_on_icon");

@@ -31,8 +31,8 @@ namespace UnityEngine
 		internal static void Reset() { time = unscaledTime = unscaledDeltaTime = _deltaTime = 0f; _timeScale = 1f; }
 	}
 
-	public enum KeyCode { None, Space, C, R, Escape, LeftShift, Mouse0, Mouse1 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Space, C, R, Escape, LeftShift, Mouse0, Mouse1 }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -94,7 +94,7 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Application
 	{
@@ -172,18 +172,15 @@ namespace UnityEngine
 		public float speed = 1f, time, length;
 	}
 
-	/// <summary>The legacy Animation component: clips by name, one playing at a time.</summary>
+	/// <summary>The legacy Animation component: clip states by name; nothing moves.</summary>
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		string playing;
 
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
-		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
 		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { name = newName, length = clip.length }; }
-		public bool Play(string name) { playing = states.ContainsKey(name) ? name : null; return playing != null; }
-		public void Stop() { playing = null; }
+		public bool Play(string name) { return states.ContainsKey(name); }
+		public void Stop() { }
 	}
 
 	public class AudioClip : Object
@@ -209,8 +206,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 
 	public class Texture : Object { }
@@ -259,7 +255,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public static class SceneManager
 	{

@@ -90,10 +90,6 @@ public class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenAlpha : UITweener
-{
-	public float from = 0f, to = 1f;
-	public float value { get { return from + (to - from) * tweenFactor; } }
-}
+public class TweenAlpha : UITweener { }
 
 public class TweenRotation : UITweener { }

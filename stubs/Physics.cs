@@ -6,8 +6,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum QueryTriggerInteraction { UseGlobal, Ignore }
+	public enum ForceMode { Force, Impulse }
 
 	public class Collider : Component
 	{
@@ -134,9 +134,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			float scale = mode == ForceMode.Impulse ? 1f / mass : mode == ForceMode.VelocityChange ? 1f
-				: mode == ForceMode.Force ? Time.fixedDeltaTime / mass : Time.fixedDeltaTime;
-			velocity += force * scale;
+			velocity += force * ((mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime) / mass);
 		}
 	}
 
