@@ -143,18 +143,18 @@ namespace UnityEngine
 		public float[] layerCullDistances = new float[32];
 		public bool layerCullSpherical;
 
+		// The tangent of half the vertical field of view, and the screen's width over its height.
+		float tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f); } }
+		float aspect { get { return (float)Screen.width / Screen.height; } }
+
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			float tan = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2f) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2f);
-			float aspect = (float)Screen.width / Screen.height;
 			Vector3 local = new Vector3((2f * position.x / Screen.width - 1f) * tan * aspect, (2f * position.y / Screen.height - 1f) * tan, 1f);
 			return new Ray(transform.position, transform.rotation * local);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
-			float tan = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2f) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2f);
-			float aspect = (float)Screen.width / Screen.height;
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			return new Vector3((l.x / (l.z * tan * aspect) + 1f) / 2f * Screen.width, (l.y / (l.z * tan) + 1f) / 2f * Screen.height, l.z);
 		}
