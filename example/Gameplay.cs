@@ -11,16 +11,23 @@ public static partial class Scenes
 {
 	public static readonly string[] Weapons = { "Hunter Rifle", "Marksman Rifle", "Desert Sniper", "Heavy Sniper", "Anti-Materiel Rifle" };
 
+	// The menu's and the level's mixer snapshots and interface click clips.
+	static AudioMixerSnapshot[] Snapshots()
+	{
+		return new[] { new AudioMixerSnapshot("Normal"), new AudioMixerSnapshot("Music_Mute"), new AudioMixerSnapshot("Sound_Mute"), new AudioMixerSnapshot("Mute") };
+	}
+
+	static AudioClip[] Clicks() { return Clips("Main Click", "Inner Click", "Start Game", "Window Open", "Window Close", "Coin Purchase", "Dollar Purchase", "Swipe"); }
+
 	public static void Gameplay()
 	{
 		// Gamemanager wakes first: FPSInputManager reads its sensitivity slider on enable.
 		Gamemanager manager = Add<Gamemanager>(Obj("GameManager"));
-		AudioMixerSnapshot[] snapshots = { new AudioMixerSnapshot("Normal"), new AudioMixerSnapshot("Music_Mute"), new AudioMixerSnapshot("Sound_Mute"), new AudioMixerSnapshot("Mute") };
 		GameObject audio = Obj("Audio Manager", tag: "Audio Manager");
-		Add<AudioManager>(audio, "_snapShotsMain", snapshots, "_gameplayAudioSource", Source("Music", audio), "_ambienceAudioSource", Source("Ambience", audio),
+		Add<AudioManager>(audio, "_snapShotsMain", Snapshots(), "_gameplayAudioSource", Source("Music", audio, true), "_ambienceAudioSource", Source("Ambience", audio, true),
 			"_userInterfaceAudioSource", Source("Interface", audio), "_ambienceClips", new[] { Clip("Morning Ambience", 120f), Clip("Noon Ambience", 120f), Clip("Evening Ambience", 120f) },
 			"_gameplayClips", new[] { Clip("Desert Theme", 120f), Clip("Mountain Theme", 120f) },
-			"_userInterfaceClips", Clips("Main Click", "Inner Click", "Start Game", "Window Open", "Window Close", "Coin Purchase", "Dollar Purchase", "Swipe"));
+			"_userInterfaceClips", Clicks());
 		Add<TOD_Manager>(Obj("TOD Manager", tag: "TOD Manager"), "_localSkyManager", Add<TOD_Sky>(Obj("Sky")));
 
 		// The map.
@@ -30,8 +37,8 @@ public static partial class Scenes
 		GameObject village = Obj("Far Village", null, new Vector3(0f, 0f, 150f));
 		GameObject hostage = Obj("Hostage", null, new Vector3(-5.5f, 1f, 15f), tag: "Hostage");
 		Box(hostage, new Vector3(0.6f, 2f, 0.4f));
-		Add<AudioSource>(hostage);
 		GameObject ragdoll = Obj("Ragdoll", hostage, active: false);
+		Add<AudioSource>(ragdoll);
 		Add<Hostage>(hostage, "_localRagdoll", ragdoll, "_ragDollImpactPoint", Add<Rigidbody>(ragdoll), "_localDeathClips", Clips("Death Cry 1", "Death Cry 2"));
 
 		// The HUD and dialogs.
@@ -72,7 +79,7 @@ public static partial class Scenes
 		Add<Camera>(weaponCamera);
 		FPSAudioManager sounds = Add<FPSAudioManager>(player, "_footStepsAudioSource", Source("Footsteps", player), "_breathAudioSource", Source("Breath", player),
 			"_weaponNearSource", Source("Weapon Near", player), "_weaponFarSource", Source("Weapon Far", player),
-			"_loopingAudioSource", Source("Looping", player), "_actionCameraSource", Source("Action Camera Sound", player));
+			"_loopingAudioSource", Source("Looping", player, true), "_actionCameraSource", Source("Action Camera Sound", player));
 		FPS_States states = Add<FPS_States>(player, "_localRigidBody", body, "_playerCamera", mainCamera);
 		FPSInputManager input = Add<FPSInputManager>(player, "_fpsInputMode", InputMode.Mobile, "_touchAreaInPercentage", 0.5f);
 		FPSMouseController mouse = Add<FPSMouseController>(player, "_localInputs", input, "_localFPSControl", states, "_weaponCamera", weaponCamera.transform,
@@ -93,7 +100,7 @@ public static partial class Scenes
 			"_footstepTypes", new[] { "Generic", "Concrete", "Metal", "Gravel", "Wood" }.Select((s, i) => Set(new Footstep(), "_localAudioClipsArray", Clips(s + " Step 1", s + " Step 2"),
 				"_walkingVolume", 0.3f + 0.1f * i, "_runningVolume", 0.5f + 0.1f * i, "_crouchingVolume", 0.1f + 0.1f * i)).ToArray());
 		GameObject armor = Obj("Armor Panel", hud, active: false);
-		Add<PlayerHealth>(player, "_playerHealthUIReference", Label("Health", hud, "100"), "_playerArmorUIReference", Label("Armor", armor, "000"),
+		Add<PlayerHealth>(player, "_playerHealthUIReference", Label("Health", hud, "100"), "_playerArmorUIReference", Label("Armor", armor, "100"),
 			"_playerHealthRestoreUIReference", Label("Medic Kits", hud), "_bloodSprite", blood, "_bloodVisibilityDecreaseDamping", 1f,
 			"_bloodVisibilityFactor", 0.3f, "_healthKitUseSound", Clip("Health Kit"));
 

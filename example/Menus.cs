@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.UI;
 using static Make;
 
@@ -78,10 +77,9 @@ public static partial class Scenes
 			Icon("Highlight", tabs[i], "Tab Highlight", false);
 		}
 		GameObject hint = Icon("Hint", store, "Hand Pointer", false).gameObject;
-		string[] weapons = { "Hunter Rifle", "Marksman Rifle", "Desert Sniper", "Heavy Sniper", "Anti-Materiel Rifle" };
 		LocalItem[] weaponItems = new LocalItem[5];
 		for (int i = 0; i < 5; i++)
-			weaponItems[i] = Item(weapons[i], store, StoreContentType.WEAPONS, i, i * 2500, PurchaseType.ONE_TIME, ItemType.NON_CONSUMEABLE, 0, i < 4,
+			weaponItems[i] = Item(Weapons[i], store, StoreContentType.WEAPONS, i, i * 2500, PurchaseType.ONE_TIME, ItemType.NON_CONSUMEABLE, 0, i < 4,
 				"Sniper rifle with a " + (5 + i) + "-round magazine.");
 		RemoteItem[] coinPacks = new RemoteItem[2];
 		int[] packs = { 1000, 5000 };
@@ -116,8 +114,6 @@ public static partial class Scenes
 
 		// Audio.
 		AudioSource buttons = Source("Button Sounds", root);
-		AudioClip[] clicks = Clips("Main Click", "Inner Click", "Start Game", "Window Open", "Window Close", "Coin Purchase", "Dollar Purchase", "Swipe");
-		AudioMixerSnapshot[] snapshots = { new AudioMixerSnapshot("Normal"), new AudioMixerSnapshot("Music_Mute"), new AudioMixerSnapshot("Sound_Mute"), new AudioMixerSnapshot("Mute") };
 
 		GameObject menu = Obj("MainMenu");
 		Add<DynamicAnimationController>(menu, "_hintTween", Tween(hint, 1f));
@@ -138,8 +134,8 @@ public static partial class Scenes
 			"_bullets", new[] { Item("Bullets", store, StoreContentType.BULLETS, 0, 300, PurchaseType.INFINITE, ItemType.CONSUMEABLE, 20, false, "Twenty extra rounds for your reserve.") },
 			"_remoteItems", coinPacks, "_tapNotification", tapNotification, "_gameLevels", details, "_missionObjectiveLabel", objective,
 			"_missionObjectiveDialog", Tween(mission, 0.5f), "_unclearedLevel", uncleared, "_clearedLevel", cleared, "_levelSelectionBackButton", back,
-			"_levelObjects", levels, "_musicSpriteComponent", music, "_soundSpriteComponent", sound, "_audioMixerSnapShots", snapshots,
-			"_buttonAudioSource", buttons, "_buttonClickSounds", clicks);
+			"_levelObjects", levels, "_musicSpriteComponent", music, "_soundSpriteComponent", sound, "_audioMixerSnapShots", Snapshots(),
+			"_buttonAudioSource", buttons, "_buttonClickSounds", Clicks());
 		mainBG.onFinished.Add(new EventDelegate(manager.OnMainBGAnimationCompleted));
 
 		Add<CallAds>(Obj("CallAds"), "Delme", Add<Text>(Obj("CallAdsText", root)));

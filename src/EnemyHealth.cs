@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Takes the shots that reach the enemy's Head and Body colliders. A dead enemy goes inactive;
-/// the level's last one wins the level.
+/// Takes the shots that reach the enemy's Head and Body colliders: a head shot, or any shot on
+/// the level's last enemy (the kill cam's), kills. A dead enemy goes inactive; the last one wins.
 /// </summary>
 public class EnemyHealth : MonoBehaviour
 {
@@ -12,7 +12,7 @@ public class EnemyHealth : MonoBehaviour
 
     public void MessageReceiver(ShotDemage _localShot)
     {
-        if (_localShot._shotHitPart == RAG_DOLL_BODY_PARTS.HEAD)
+        if (_localShot._shotHitPart == RAG_DOLL_BODY_PARTS.HEAD || EnemyAndPaths._enemyAndPaths.isLastEnemy)
         {
             _enemyHealth = 0f;
         }

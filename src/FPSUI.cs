@@ -74,8 +74,8 @@ public class FPSUI : MonoBehaviour {
 
 			} else if (_crossHairStyle == CrossHairs.Point){
 				float _pointCrossHairScaleFactor = 0.075f;
-				GUI.DrawTexture(new Rect((Screen.width / 2.0f) - (_localUIScaleFactor * _pointCrossHairScaleFactor) 
-				                         ,(Screen.height / 2.0f) - (_localUIScaleFactor * _pointCrossHairScaleFactor) 
+				GUI.DrawTexture(new Rect((Screen.width / 2.0f) - (_localUIScaleFactor * _pointCrossHairScaleFactor / 2.0f) 
+				                         ,(Screen.height / 2.0f) - (_localUIScaleFactor * _pointCrossHairScaleFactor / 2.0f) 
 				                         ,_localUIScaleFactor * _pointCrossHairScaleFactor 
 				                         ,_localUIScaleFactor * _pointCrossHairScaleFactor)
 				                ,_pointCrossHairTexture);

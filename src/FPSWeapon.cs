@@ -737,7 +737,7 @@ public class FPSWeapon : MonoBehaviour
 		Ray ray = new Ray(position, direction);
 		if (Physics.Raycast(ray, out RaycastHit hitInfo, _weaponRange, _localCullingMask))
 		{
-			if (hitInfo.collider.tag == "Enemy")
+			if (hitInfo.collider.tag == "Head" || hitInfo.collider.tag == "Body")
 			{
 				return Color.red;
 			}

@@ -130,12 +130,9 @@ public class FPS_Control : MonoBehaviour {
 	}
 
     /// <summary>
-    /// One physics step: ground check, crouch and jump input, movement, then the player's state,
-    /// stamina, crouch shape, ground sticking and the footsteps while grounded.
+    /// Reads the crouch and jump keys every frame; the physics step consumes the jump.
     /// </summary>
-	void FixedUpdate(){
-
-		GroundCheck();
+	void Update(){
 
 		if(_localInputManager.isCrouching){
 			_crouched = !_crouched;
@@ -144,6 +141,15 @@ public class FPS_Control : MonoBehaviour {
 		if(_localInputManager.isJumping && _isGrounded){
 			_jump = true;
 		}
+	}
+
+    /// <summary>
+    /// One physics step: ground check, movement and the jump, then the player's state,
+    /// stamina, crouch shape, ground sticking and the footsteps while grounded.
+    /// </summary>
+	void FixedUpdate(){
+
+		GroundCheck();
 
 		if(_isGrounded || _airControl){
 			Vector2 _localInput = _localInputManager.GetMovementInput();

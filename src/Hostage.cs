@@ -23,7 +23,7 @@ public class Hostage : MonoBehaviour
 
     private void getReferences()
     {
-        _localAudioSource                       = GetComponent<AudioSource>();
+        _localAudioSource                       = _localRagdoll.GetComponent<AudioSource>();
     }
 
     private void setReferences()

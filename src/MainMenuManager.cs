@@ -699,6 +699,7 @@ public class MainMenuManager : MonoBehaviour {
 			Navigtation (StoreContentType.BULLETS);
 			_itemsContainer = _bullets;
 			InitializeInventory (_bullets[0], 0);
+			_mainMenuInstance._equipButton.SetActive (false);
 			price_Obj.SetActive (true);
 			break;
 		case "Coins":

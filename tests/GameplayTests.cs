@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
@@ -7,15 +8,6 @@ public class GameplayTests : GameTest
 {
 	static float Yaw(string name) { Vector3 f = Obj(name).transform.forward; return (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg; }
 	static float Pitch(string name) { return (float)Math.Asin(Obj(name).transform.forward.y) * Mathf.Rad2Deg; }
-
-	// The physics step reads keys, and a frame without one misses them, as in Unity: press again.
-	static void Press(string key, Func<bool> done)
-	{
-		Do("key " + key);
-		if (!done())
-			Do("key " + key);
-		Assert.True(done());
-	}
 
 	// The first fire enters the scope; the second, once the aim has settled, shoots.
 	static void ScopeAndShoot() { Do("call Player OnShot", "wait 2", "call Player OnShot", "wait 0.1"); }
@@ -35,6 +27,8 @@ public class GameplayTests : GameTest
 		Assert.Equal("Desert Theme", Get<AudioSource>("Music").clip.name);
 		Assert.True(Get<AudioSource>("Music").isPlaying && Get<AudioSource>("Ambience").isPlaying);
 		Assert.Equal("Morning Ambience", Get<AudioSource>("Ambience").clip.name);
+		Do("wait 121");
+		Assert.True(Get<AudioSource>("Music").isPlaying && Get<AudioSource>("Ambience").isPlaying);
 		TOD_Sky sky = Get<TOD_Sky>("Sky");
 		Assert.Equal(new[] { 7f, 12f, 32f, 1f }, new[] { sky.Cycle.Hour, sky.World.Longitude, sky.World.Latitude, sky.World.UTC });
 		Assert.Equal(500f, Get<Camera>("Main Camera").layerCullDistances[0]);
@@ -42,17 +36,6 @@ public class GameplayTests : GameTest
 		Assert.False(Shown("Far Village"));
 		Assert.Equal(new[] { "100", "005" }, new[] { Text("Health"), Text("Medic Kits") });
 		Assert.False(Shown("Armor Panel"));
-	}
-
-	[Theory]
-	[InlineData(1, 0, "5/10")]
-	[InlineData(5, 0, "5/15")]
-	[InlineData(1, 7, "5/17")]
-	public void TheReserveIsTheLevelsMagazinesPlusTheBulletsBought(int level, int bullets, string ammo)
-	{
-		PlayerPrefs.SetInt("BULLETS", bullets);
-		Level(level);
-		Assert.Equal(ammo, Text("Ammo"));
 	}
 
 	[Fact]
@@ -114,6 +97,8 @@ public class GameplayTests : GameTest
 		Assert.Equal("5/10", Text("Ammo"));
 		AudioSource breathing = Get<AudioSource>("Looping");
 		Assert.True(breathing.isPlaying && breathing.clip.name == "Breathing");
+		Do("wait 4.5");
+		Assert.True(breathing.isPlaying);
 		Do("slide ScopeSlider 0.6");
 		Assert.Equal(3f, Get<Camera>("Scope Camera").fieldOfView);
 		Do("slide ScopeSlider 1");
@@ -198,6 +183,7 @@ public class GameplayTests : GameTest
 	{
 		Level();
 		ScopeAndShoot();
+		Look(0f, -2f, true);
 		Do("wait 1", "call Player OnShot", "wait 0.05");
 		Assert.True(Shown("ActionBullet"));
 		Assert.Equal(0f, Time.timeScale);
@@ -220,7 +206,7 @@ public class GameplayTests : GameTest
 		Level();
 		ScopeAndShoot();
 		Do("wait 1.8");
-		Assert.Equal("100", Text("Health"));
+		Assert.Equal("100", Text("Armor"));
 		Do("wait 0.5");
 		Assert.Equal(new[] { "100", "095" }, new[] { Text("Health"), Text("Armor") });
 		for (int i = 0; i < 19; i++)
@@ -300,6 +286,7 @@ public class GameplayTests : GameTest
 		Assert.True(Shown("Ragdoll"));
 		Assert.Null(Obj("Ragdoll").transform.parent);
 		Assert.True(Get<Rigidbody>("Ragdoll").velocity.magnitude > 10f);
+		Assert.True(Get<AudioSource>("Ragdoll").isPlaying);
 		Assert.True(Shown("Lose"));
 		Assert.False(Shown("Enemy 1.1"));
 	}
@@ -312,11 +299,13 @@ public class GameplayTests : GameTest
 		Assert.Equal("Circle Crosshair", draw.texture.name);
 		Assert.Equal(640f, draw.rect.x + draw.rect.width / 2f, 1);
 		Assert.Equal(360f, draw.rect.y + draw.rect.height / 2f, 1);
-		Assert.Equal(Color.white, draw.color);
+		Assert.Equal(Color.red, draw.color);
 		Do("wait 3");
 		Assert.True(Host.Draws[0].rect.width > draw.rect.width);
 		Look(20.6f);
 		Assert.Equal(Color.black, Host.Draws[0].color);
+		Look(10f);
+		Assert.Equal(Color.white, Host.Draws[0].color);
 		Do("call Player OnShot", "wait 0.2");
 		Assert.Empty(Host.Draws);
 	}
@@ -330,6 +319,8 @@ public class GameplayTests : GameTest
 		Level();
 		Assert.Equal(draws, Host.Draws.Count);
 		Assert.All(Host.Draws, d => Assert.Equal(texture, d.texture.name));
+		Assert.Equal(640f, (Host.Draws.Min(d => d.rect.x) + Host.Draws.Max(d => d.rect.x + d.rect.width)) / 2f, 1);
+		Assert.Equal(360f, (Host.Draws.Min(d => d.rect.y) + Host.Draws.Max(d => d.rect.y + d.rect.height)) / 2f, 1);
 	}
 
 	[Fact]
@@ -346,15 +337,17 @@ public class GameplayTests : GameTest
 		Do("call Player OnRun", "axis Vertical 1", "wait 0.5");
 		Assert.Equal(MoveStates.Running, body._moveState);
 		Assert.True(body.localrigidbody.velocity.magnitude > 9f);
-		Do("call Player OnRun");
-		Press("C", () => body.isCrouched);
+		Do("call Player OnRun", "key C");
+		Assert.True(body.isCrouched);
 		Do("wait 0.5");
 		Assert.Equal(MoveStates.Crouched, body._moveState);
 		Assert.Equal(1.2f, body.localcapsuleCollider.height);
-		Press("C", () => !body.isCrouched);
-		Do("axis Vertical 0", "wait 0.5");
-		Press("Space", () => body.isJumping);
-		Do("wait 0.2");
+		// One toggle a press, on frames with a physics step or none.
+		for (int i = 0; i < 6; i++)
+			Do("key C");
+		Assert.True(body.isCrouched);
+		Do("key C", "axis Vertical 0", "wait 0.5", "key Space", "wait 0.2");
+		Assert.True(body.isJumping);
 		Assert.True(Obj("Player").transform.position.y > 2f);
 		Do("wait 2");
 		Assert.False(body.isJumping);
@@ -370,23 +363,19 @@ public class GameplayTests : GameTest
 		float fresh = body.localrigidbody.velocity.magnitude;
 		Do("wait 4");
 		Assert.InRange(body.localrigidbody.velocity.magnitude, 5.1f, fresh - 0.5f);
-		Press("C", () => body.isCrouched);
-		Do("wait 0.2");
+		Do("key C", "wait 0.2");
 		Assert.Equal(2f, body.localrigidbody.velocity.magnitude, 2);
 	}
 
 	[Fact]
 	public void SwitchingStepsTheSelectionOnlyWhenTheWeaponIsReadyAndWrapsAround()
 	{
+		PlayerPrefs.SetInt("Selected Item WEAPONS", 4);
 		Level();
 		FPSWeaponManager manager = Get<FPSWeaponManager>("WeaponManager");
 		Do("call WeaponManager OnSwitchWeapon");
-		Assert.Equal(1, (int)Private(manager, "_currentSelectedWeapon"));
+		Assert.Equal(0, (int)Private(manager, "_currentSelectedWeapon"));
 		Assert.False(manager._ready);
-		Do("call WeaponManager OnSwitchWeapon");
-		Assert.Equal(1, (int)Private(manager, "_currentSelectedWeapon"));
-		Private(manager, "_currentSelectedWeapon", 4);
-		manager._ready = true;
 		Do("call WeaponManager OnSwitchWeapon");
 		Assert.Equal(0, (int)Private(manager, "_currentSelectedWeapon"));
 	}

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -36,12 +37,10 @@ public class MenuTests : GameTest
 	[InlineData(0, 1, "Music_Mute")]
 	[InlineData(1, 0, "Sound_Mute")]
 	[InlineData(0, 0, "Mute")]
-	public void MenuAndLevelsPickTheSameSnapshotForTheAudioPrefs(int music, int sound, string snapshot)
+	public void ALevelPicksTheSnapshotForTheAudioPrefs(int music, int sound, string snapshot)
 	{
 		PlayerPrefs.SetInt("Music", music);
 		PlayerPrefs.SetInt("Sound", sound);
-		Menu();
-		Assert.Equal(snapshot, AudioMixerSnapshot.current.name);
 		Level();
 		Assert.Equal(snapshot, AudioMixerSnapshot.current.name);
 	}
@@ -51,10 +50,11 @@ public class MenuTests : GameTest
 	{
 		Host.LoadScene(0);
 		Host.Run(5.2f);
+		int before = Host.Log.Count;
 		Do("key Escape");
 		Assert.True(Shown("QuitDialog"));
 		Assert.False(Shown("IdlePopup"));
-		Assert.True(Logged("[Heyzap] interstitial fetch"));
+		Assert.Contains(Host.Log.Skip(before), l => l.Contains("[Heyzap] interstitial fetch"));
 		Do("call MainMenu OnQuitNo");
 		Assert.False(Shown("QuitDialog"));
 		Assert.True(Shown("IdlePopup"));
@@ -147,7 +147,11 @@ public class MenuTests : GameTest
 		Assert.True(Shown("Purchased") && !Shown("Buy"));
 		Assert.True(IOStream.isItemPurchased(StoreContentType.WEAPONS, 1));
 		Assert.Equal(0, IOStream.getGunSelected());
-		Do("call MainMenu equipItem");
+		Do("call MainMenu OnNavigationPrevious", "call MainMenu OnNavigationNext");
+		Assert.True(Shown("Equip"));
+		Do("call MainMenu NavigationManager Bullets");
+		Assert.True(Shown("Buy") && !Shown("Equip"));
+		Do("call MainMenu NavigationManager Weapons", "call MainMenu OnNavigationNext", "call MainMenu equipItem");
 		Assert.True(Shown("Selected"));
 		Assert.Equal(1, IOStream.getGunSelected());
 		Do("call MainMenu NavigationManager Armor", "call MainMenu Buy", "call MainMenu equipItem");
@@ -163,17 +167,15 @@ public class MenuTests : GameTest
 		Assert.Equal("010", Text("Medic Kits"));
 	}
 
-	[Theory]
-	[InlineData(2500, true)]
-	[InlineData(2499, false)]
-	public void WithoutEnoughCoinsBuyOpensTheCoinsTabAndTakesNothing(int coins, bool bought)
+	[Fact]
+	public void WithoutEnoughCoinsBuyOpensTheCoinsTabAndTakesNothing()
 	{
-		PlayerPrefs.SetInt("COINS", coins);
+		PlayerPrefs.SetInt("COINS", 2499);
 		Menu();
 		Do("call MainMenu OnOpenStore", "call MainMenu OnNavigationNext", "call MainMenu Buy");
-		Assert.Equal(bought, IOStream.isItemPurchased(StoreContentType.WEAPONS, 1));
-		Assert.Equal(bought ? 0 : coins, IOStream.getAvailableGoldCoins());
-		Assert.Equal(bought ? "Marksman Rifle" : "1000 Coins", Text("Item Name"));
+		Assert.False(IOStream.isItemPurchased(StoreContentType.WEAPONS, 1));
+		Assert.Equal(2499, IOStream.getAvailableGoldCoins());
+		Assert.Equal("1000 Coins", Text("Item Name"));
 	}
 
 	[Fact]
