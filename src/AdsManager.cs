@@ -11,6 +11,7 @@ public class AdsManager : MonoBehaviour
 
 	//AdmobSetup
 	private InterstitialAd interstitial;
+	private string admobInterstitialID;
 	private BannerView bannerView;
 	public static bool BannerAtTop;
 	private bool showAdmobInsterstitial;
@@ -196,6 +197,8 @@ public class AdsManager : MonoBehaviour
 	public void initAdmobInterstitial(string interstitialID)
 	{
 		string adUnitId = interstitialID;
+		// Kept so the close handler can make a new ad for the same unit.
+		admobInterstitialID = interstitialID;
 
 		interstitial = new InterstitialAd(adUnitId);
 		AdRequest request = new AdRequest.Builder()
@@ -220,10 +223,8 @@ public class AdsManager : MonoBehaviour
 	public void interstitialADClosed(object sender, System.EventArgs args)
 	{
 		interstitial.Destroy();
-		//When AD is closed.
-		AdRequest request = new AdRequest.Builder()
-				.Build();
-		interstitial.LoadAd(request);
+		//When AD is closed, a destroyed ad can't load again, so a new one is made and loaded.
+		initAdmobInterstitial(admobInterstitialID);
 	}
 
 	public void ShowInterstitail()

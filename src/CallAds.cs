@@ -39,6 +39,18 @@ public class CallAds : MonoBehaviour
 
 	}
 
+	// The handlers are taken off the shared ad when this object goes, so none runs on a destroyed one.
+	void OnDestroy()
+	{
+		rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
+		rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+		rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened;
+		rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted;
+		rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+		rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+		rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
+	}
+
 	// Update is called once per frame
 	void Update()
 	{

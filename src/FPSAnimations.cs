@@ -197,7 +197,7 @@ public class FPSAnimations : MonoBehaviour
         {
             _playerRecoil.localPosition = Vector3.Lerp(_playerRecoil.localPosition, Vector3.zero, Time.deltaTime * 10);
 
-            _playerRoot.localRotation = Quaternion.Slerp(_playerRecoil.localRotation, Quaternion.identity, Time.deltaTime * 10);
+            _playerRoot.localRotation = Quaternion.Slerp(_playerRoot.localRotation, Quaternion.identity, Time.deltaTime * 10);
 
             if (_currentRecoilAmmount > 0)
             {
@@ -221,7 +221,7 @@ public class FPSAnimations : MonoBehaviour
         {
             if (_currentRecoilAmmount < _maxUpwardsRecoil)
             {
-                _endRotation = _playerRecoil.localRotation * Quaternion.Euler(new Vector3(_recoilIntensity, Random.Range(_minSideWaysRecoil, _maxSideWaysRecoil), 0));
+                _endRotation = _playerRoot.localRotation * Quaternion.Euler(new Vector3(_recoilIntensity, Random.Range(_minSideWaysRecoil, _maxSideWaysRecoil), 0));
 
                 _currentRecoilAmmount += Time.deltaTime * 10;
             }
@@ -356,8 +356,8 @@ public class FPSAnimations : MonoBehaviour
             _cameraBreathTarget.localRotation = Quaternion.Slerp(_cameraBreathTarget.localRotation, Quaternion.identity, Time.deltaTime * 10);
             _weaponBreathTarget.localRotation = Quaternion.Slerp(_weaponBreathTarget.localRotation, Quaternion.identity, Time.deltaTime * 10);
 
-            _virtualCenter.transform.position = Vector3.zero;
-            _virtualCenter.transform.rotation = Quaternion.identity;
+            _virtualCenter.transform.localPosition = Vector3.zero;
+            _virtualCenter.transform.localRotation = Quaternion.identity;
         }
     }
     

@@ -66,7 +66,7 @@ public class FPSMouseController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float _avereageRotationX = 0.0f; 
-		_rotationX += _localInputs.MouseX * ((_localFPSControl.isAiming) ? _aimingSenstivityMultiplier_XAxis : _senstivityX_Axis); 
+		_rotationX += _localInputs.MouseX * _senstivityX_Axis * ((_localFPSControl.isAiming) ? _aimingSenstivityMultiplier_XAxis : 1.0f); 
 		_rotationX = ClampAngle(_rotationX, _minX, _maxX);
 		_rotationArrayX.Add(_rotationX);
 	
@@ -78,10 +78,10 @@ public class FPSMouseController : MonoBehaviour {
 			_avereageRotationX += _singleRotation;
 		}
 
-		_avereageRotationX /= _averageFrameCount;
+		_avereageRotationX /= _rotationArrayX.Count;
 
 		float _avereageRotationY = 0.0f;
-		_rotationY += _localInputs.MouseY * ((_localFPSControl.isAiming) ? _aimingSenstivityMultiplier_YAxis : _senstivityY_Axis);
+		_rotationY += _localInputs.MouseY * _senstivityY_Axis * ((_localFPSControl.isAiming) ? _aimingSenstivityMultiplier_YAxis : 1.0f);
 		_rotationY = ClampAngle(_rotationY, _minimum_YAngle, _maximum_YAngle);
 		_rotationArrayY.Add(_rotationY);
 
@@ -93,7 +93,7 @@ public class FPSMouseController : MonoBehaviour {
 			_avereageRotationY += _singleRotation;
 		}
 
-		_avereageRotationY /= _averageFrameCount;
+		_avereageRotationY /= _rotationArrayY.Count;
 
 		_xRotation = Quaternion.AngleAxis(_avereageRotationX, Vector3.up);
 		_yRotation = Quaternion.AngleAxis(_avereageRotationY, Vector3.left);

@@ -355,10 +355,10 @@ public class FPSWeapon : MonoBehaviour
 					{
 						_spread = Mathf.Lerp(_spread, _baseSpreadCrouch, ((_firingTime <= Time.time) ? _spreadWhenMoving : _spreadPerShot) * Time.deltaTime);
 					}
-					else if (_spread != _baseSpread)
-					{
-						_spread = Mathf.Lerp(_spread, _baseSpreadCrouch, ((_firingTime <= Time.time) ? _spreadWhenMoving : _spreadPerShot) * Time.deltaTime);
-					}
+				}
+				else if (_spread != _baseSpread)
+				{
+					_spread = Mathf.Lerp(_spread, _baseSpread, ((_firingTime <= Time.time) ? _spreadWhenMoving : _spreadPerShot) * Time.deltaTime);
 				}
 			}
 			else if (_spread < _maxSpread)
@@ -391,7 +391,10 @@ public class FPSWeapon : MonoBehaviour
 		bool flag = _nextReloadTime < Time.time && !_reloading && _remaingingAmmoCount < _magzineSize && _remaingMagzineCount > 0 && !_fighting && !_localFPSControl._isClimbing & (_nextVaultTime < Time.time);
 		if (_localCameraAnimations != null && _localInputManager.IsReloaded && _remaingingAmmoCount < _magzineSize)
 		{
-			Reload();
+			if (flag)
+			{
+				Reload();
+			}
 			_localInputManager.IsReloaded = false;
 		}
 		bool flag2 = _nextFireTime < Time.time && _nextReloadTime < Time.time && _remaingingAmmoCount >= 0 && !_reloading && !_fighting && _nextVaultTime < Time.time;
@@ -520,6 +523,9 @@ public class FPSWeapon : MonoBehaviour
 		_nextFireTime = _fireRate + Time.time;
 		_firingTime = 0.1f + Time.time;
 		_remaingingAmmoCount--;
+		_usedBullets++;
+		_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
+		AvailableBulletsCheck();
 		for (int i = 0; i < _pelletCount; i++)
 		{
 			FireOneShot();
@@ -532,17 +538,20 @@ public class FPSWeapon : MonoBehaviour
 	private void BurstShot()
 	{
 		StartCoroutine(Burst());
-		_nextFireTime = _fireRate + Time.time;
+		_nextFireTime = _fireRate * _burstCount + Time.time;
 	}
 
 	private IEnumerator Burst()
 	{
 		int i = 0;
-		while (i < _burstCount)
+		while (i < _burstCount && _remaingingAmmoCount > 0)
 		{
 			FireOneShot();
 			_firingTime = 0.1f + Time.time;
 			_remaingingAmmoCount--;
+			_usedBullets++;
+			_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
+			AvailableBulletsCheck();
 			StartCoroutine(FireEffects());
 			generalShootingAnimationPlayer();
 			PlayRecoil();
@@ -632,6 +641,7 @@ public class FPSWeapon : MonoBehaviour
 				{
 					_remaingMagzineCount--;
 				}
+				_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
 			}
 			yield return new WaitForSeconds(_localWeaponAnimations.GetInsertBulletTime() / 2f);
 		}
@@ -670,11 +680,11 @@ public class FPSWeapon : MonoBehaviour
 		Vector3 position = transform.transform.position;
 		Ray ray = new Ray(position, vector);
 		ShotDemage shotDemage = new ShotDemage();
-		shotDemage._bulletDemage = UnityEngine.Random.Range(_minDemage, _maxDemage);
 		shotDemage._bulletForceDirection = _mainCamera.transform.forward;
 		shotDemage._bulletImpactFoce = _shotForce;
 		if (Physics.Raycast(ray, out RaycastHit hitInfo, _weaponRange, _localCullingMask))
 		{
+			shotDemage._bulletDemage = GetWeaponDemage(hitInfo.distance);
 			if (hitInfo.collider.tag == "Head")
 			{
 				shotDemage._shotHitPart = RAG_DOLL_BODY_PARTS.HEAD;

@@ -145,7 +145,7 @@ public class FPS_Control : MonoBehaviour {
 
     /// <summary>
     /// One physics step: ground check, movement and the jump, then the player's state,
-    /// stamina, crouch shape, ground sticking and the footsteps while grounded.
+    /// stamina, crouch shape, ground sticking unless jumping and the footsteps while grounded.
     /// </summary>
 	void FixedUpdate(){
 
@@ -166,7 +166,9 @@ public class FPS_Control : MonoBehaviour {
 		setPlayerState();
 		updateStaminaAmmount();
 		checkCrouchedState();
-		StickToGroundHelper();
+		if(!_jumping){
+			StickToGroundHelper();
+		}
 
 		if(_isGrounded){
 			_localFootStepsManager.footStepsProcessing();
@@ -333,7 +335,7 @@ public class FPS_Control : MonoBehaviour {
 	public void StickToGroundHelper(){
 
 		// The cast reaches from the centre to the bottom sphere centre plus 0.5. With height 2 and
-		// radius 0.5 that is 1.0. Only ground steeper than _slopeRate degrees gets its velocity
+		// radius 0.5 that is 1.0. Only walkable ground, within _slopeRate degrees, gets its velocity
 		// projected onto the surface.
 		RaycastHit hitInfo;
 		//Cast a sphere to the ground and check for it's data.
@@ -342,9 +344,9 @@ public class FPS_Control : MonoBehaviour {
 		                       _stickToGroundHelperDistance, Physics.AllLayers, QueryTriggerInteraction.Ignore)) {
 
 
-			//Get the domain of the ground in degrees and check if it's greater than the set slope.
+			//Get the domain of the ground in degrees and check if it's within the set slope.
 			//Normalize the velocity on the new slope if so, due to height differences.
-			if(Mathf.Abs(Vector3.Angle(hitInfo.normal, Vector3.up)) > _slopeRate)
+			if(Mathf.Abs(Vector3.Angle(hitInfo.normal, Vector3.up)) < _slopeRate)
 				localrigidbody.velocity = Vector3.ProjectOnPlane(localrigidbody.velocity, hitInfo.normal);
 		}
 	}

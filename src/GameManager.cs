@@ -182,7 +182,7 @@ public class Gamemanager : MonoBehaviour
         Time.timeScale                      = 0.0f;
         if (_state == GAME_STATE.WIN)
         {
-            PlayerPrefs.SetInt("Unlocked Level", PlayerPrefs.GetInt("Current Level", 1) < 10 ? PlayerPrefs.GetInt("Current Level", 1) + 1 : 1);
+            PlayerPrefs.SetInt("Unlocked Level", Mathf.Max(PlayerPrefs.GetInt("Unlocked Level", 1), PlayerPrefs.GetInt("Current Level", 1) < 10 ? PlayerPrefs.GetInt("Current Level", 1) + 1 : 10));
             if ((PlayerPrefs.GetInt("Current Level", 1) + 1) > 10)
             {
                 _nextButton.SetActive(false);

@@ -69,6 +69,7 @@ public abstract class StoreItems {
 			_localInstance._buyButton.SetActive (true);
 			_localInstance._selectedButton.SetActive (false);
 			_localInstance._purchasedButton.SetActive (false);
+			_localInstance._equipButton.SetActive (false);
 		}
 		else if (IOStream.isItemPurchased (_itemType, _itemIndex))
 		{
@@ -472,7 +473,7 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void OnOpenDialog (GameObject _localDialogReference)
 	{
-		PlayAudioShot (ButtonClick.Window_Close);
+		PlayAudioShot (ButtonClick.Window_Open);
 		_localDialogReference.SetActive (true);
 	}
 
@@ -699,7 +700,6 @@ public class MainMenuManager : MonoBehaviour {
 			Navigtation (StoreContentType.BULLETS);
 			_itemsContainer = _bullets;
 			InitializeInventory (_bullets[0], 0);
-			_mainMenuInstance._equipButton.SetActive (false);
 			price_Obj.SetActive (true);
 			break;
 		case "Coins":

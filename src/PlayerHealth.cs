@@ -97,7 +97,7 @@ public class PlayerHealth : MonoBehaviour {
 			IOStream.useMedicalKit ();
 			setInjectText ();
 			FPSAudioManager._fpsAudioManager.playGenericSound (_healthKitUseSound , 1f);
-			_currentHealth = 100f;
+			_currentHealth = _playerMaxHealth;
 			_playerHealthUIReference.text = _currentHealth.ToString("000");
 		}
 	}

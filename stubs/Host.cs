@@ -195,6 +195,8 @@ namespace UnityEngine
 			{
 				if (c.awoken && c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy)
 					Message(c, "OnDisable");
+				if (c.awoken)
+					Message(c, "OnDestroy");
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				components.Remove(c);

@@ -60,7 +60,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>A drag in the central strip; degrees at the default sensitivity.</summary>
 	protected static void Look(float yaw, float pitch = 0f, bool scoped = false)
 	{
-		float perPixel = 0.15f * (scoped ? 0.5f : 4f);
+		float perPixel = 0.15f * 4f * (scoped ? 0.5f : 1f);
 		Do("touch Began 640 360", FormattableString.Invariant($"touch Moved 640 360 {yaw / perPixel} {pitch / perPixel}"), "touch Ended 640 360", "wait 0.3");
 	}
 }

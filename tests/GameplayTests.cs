@@ -82,7 +82,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(42f, Yaw("Player"), 1);
 		Do("call Player OnShot", "wait 0.2");
 		Look(-8f);
-		Assert.Equal(41f, Yaw("Player"), 1);
+		Assert.Equal(38f, Yaw("Player"), 1);
 	}
 
 	[Fact]
@@ -115,6 +115,9 @@ public class GameplayTests : GameTest
 		Level();
 		ScopeAndShoot();
 		Assert.Equal("4/10", Text("Ammo"));
+		// The recoil eases back rather than snapping straight.
+		Do("wait 0.1");
+		Assert.True(Vector3.Angle(Obj("Recoil Root").transform.forward, Obj("Recoil").transform.forward) > 0.05f);
 		Assert.False(Shown("Enemy 1.1"));
 		Assert.True(Shown("Enemy 1.2"));
 		Assert.NotNull(Obj("Blood Effect(Clone)"));
@@ -249,10 +252,12 @@ public class GameplayTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1, 2, true)]
-	[InlineData(10, 1, false)]
-	public void TheLastEnemysDeathWinsUnlocksTheNextLevelAndPays(int level, int unlocked, bool next)
+	[InlineData(1, 1, 2, true)]
+	[InlineData(10, 10, 10, false)]
+	[InlineData(2, 5, 5, true)]
+	public void TheLastEnemysDeathWinsUnlocksTheNextLevelAndPays(int level, int before, int unlocked, bool next)
 	{
+		PlayerPrefs.SetInt("Unlocked Level", before);
 		Level(level);
 		foreach (string enemy in new[] { "Enemy " + level + ".1", "Enemy " + level + ".2" })
 		{

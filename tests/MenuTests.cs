@@ -265,6 +265,9 @@ public class MenuTests : GameTest
 		Assert.Equal("True", PlayerPrefs.GetString("GiveReward"));
 		Do("wait 0.1");
 		Assert.Equal(11000, IOStream.getAvailableGoldCoins());
+		int before = Host.Log.Count;
+		Menu();
+		Assert.Equal(2, Host.Log.Skip(before).Count(l => l.StartsWith("HandleRewardBasedVideoFailedToLoad")));
 		Level();
 		Assert.Same(ads, AdsManager.Instance);
 		Assert.Single(Object.FindObjectsOfType<AdsManager>());
