@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -31,7 +30,7 @@ public class FPSWeapon : MonoBehaviour
 	[SerializeField]
 	private DemageMode _localWeaponDemageMode = DemageMode.ConstantDemange;
 	[SerializeField]
-	private LayerMask _localCullingMask = (int)1;
+	private LayerMask _localCullingMask = 1;
 	[Header("Weapon Type")]
 	[Header("Weapon Identity Settings")]
 	[SerializeField]
@@ -309,8 +308,8 @@ public class FPSWeapon : MonoBehaviour
 				_scopeCamera.SetActive(true);
 				_scopeRenderer.SetActive(true);
 			}
-			base.transform.localRotation = Quaternion.Slerp(base.transform.localRotation, Quaternion.Euler(_aimRotation), Time.deltaTime * _aimSpeed);
-			base.transform.localPosition = Vector3.Lerp(base.transform.localPosition, _aimPosition, Time.deltaTime * _aimSpeed);
+			transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(_aimRotation), Time.deltaTime * _aimSpeed);
+			transform.localPosition = Vector3.Lerp(transform.localPosition, _aimPosition, Time.deltaTime * _aimSpeed);
 			_aimBreathingMovement = Mathf.Lerp(_aimBreathingMovement, _targetBreathingMovement, Time.deltaTime * _restoreInterval);
 			_localCameraAnimations.setAimingBreath = _aimBreathingMovement;
 			if (_zoom)
@@ -345,7 +344,7 @@ public class FPSWeapon : MonoBehaviour
 	private void UpdateSpread()
 	{
 		_spread = Mathf.Clamp(_spread, _spreadAIM, _maxSpread);
-		if (_localFPSControl._moveState != 0 || _firingTime > Time.time)
+		if (_localFPSControl._moveState != MoveStates.Idle || _firingTime > Time.time)
 		{
 			if (_aiming)
 			{
@@ -388,17 +387,17 @@ public class FPSWeapon : MonoBehaviour
 
 	private void GetUserInput()
 	{
-		bool flag = _nextReloadTime < Time.time && !_reloading && _remaingingAmmoCount < _magzineSize && _remaingMagzineCount > 0 && !_fighting && !_localFPSControl._isClimbing & (_nextVaultTime < Time.time);
+		bool _canReload = _nextReloadTime < Time.time && !_reloading && _remaingingAmmoCount < _magzineSize && _remaingMagzineCount > 0 && !_fighting && !_localFPSControl._isClimbing && _nextVaultTime < Time.time;
 		if (_localCameraAnimations != null && _localInputManager.IsReloaded && _remaingingAmmoCount < _magzineSize)
 		{
-			if (flag)
+			if (_canReload)
 			{
 				Reload();
 			}
 			_localInputManager.IsReloaded = false;
 		}
-		bool flag2 = _nextFireTime < Time.time && _nextReloadTime < Time.time && _remaingingAmmoCount >= 0 && !_reloading && !_fighting && _nextVaultTime < Time.time;
-		if (flag2)
+		bool _canFire = _nextFireTime < Time.time && _nextReloadTime < Time.time && _remaingingAmmoCount >= 0 && !_reloading && !_fighting && _nextVaultTime < Time.time;
+		if (_canFire)
 		{
 			if (isFiring())
 			{
@@ -429,8 +428,8 @@ public class FPSWeapon : MonoBehaviour
 			StartCoroutine(StopReloadBulletByBullet());
 			_localInputManager.IsShootingNormal = false;
 		}
-		bool flag3 = !_reloading && _aimDownSights && !_fighting && !_localFPSControl._isClimbing && _nextVaultTime < Time.time;
-		if (flag3)
+		bool _canAim = !_reloading && _aimDownSights && !_fighting && !_localFPSControl._isClimbing && _nextVaultTime < Time.time;
+		if (_canAim)
 		{
 			if (_localInputManager.IsAiming && !_aiming)
 			{
@@ -585,21 +584,21 @@ public class FPSWeapon : MonoBehaviour
 		if (_weaponMuzzle)
 		{
 			_weaponMuzzleParticle.SetActive(true);
-			_weaponMuzzleParticle.transform.localRotation = Quaternion.Euler(new Vector3(_xOffset, _yOffset, UnityEngine.Random.Range(0f, 360f)));
+			_weaponMuzzleParticle.transform.localRotation = Quaternion.Euler(new Vector3(_xOffset, _yOffset, Random.Range(0f, 360f)));
 			yield return new WaitForSeconds(0.1f);
 			_weaponMuzzleParticle.SetActive(false);
 		}
 		if (_smoke)
 		{
-			GameObject _localSmokeParticle = UnityEngine.Object.Instantiate(_weaponSmokeParticle, _smokeTransform.position, _smokeTransform.rotation) as GameObject;
-			UnityEngine.Object.Destroy(_localSmokeParticle, 2f);
+			GameObject _localSmokeParticle = Instantiate(_weaponSmokeParticle, _smokeTransform.position, _smokeTransform.rotation);
+			Destroy(_localSmokeParticle, 2f);
 		}
 		if (_shells && _shellEjactionTransform != null && _shellPrefab != null)
 		{
 			yield return new WaitForSeconds(_delayToInstantiateShell);
-			GameObject _shellClone = UnityEngine.Object.Instantiate(_shellPrefab, _shellEjactionTransform.position, _shellEjactionTransform.rotation) as GameObject;
-			_shellClone.GetComponent<Rigidbody>().velocity = _shellClone.transform.right * UnityEngine.Random.Range(_minEjactionForce, _maxEjactionForce);
-			UnityEngine.Object.Destroy(_shellClone, 1f);
+			GameObject _shellClone = Instantiate(_shellPrefab, _shellEjactionTransform.position, _shellEjactionTransform.rotation);
+			_shellClone.GetComponent<Rigidbody>().velocity = _shellClone.transform.right * Random.Range(_minEjactionForce, _maxEjactionForce);
+			Destroy(_shellClone, 1f);
 		}
 	}
 
@@ -607,9 +606,9 @@ public class FPSWeapon : MonoBehaviour
 	{
 		if (_tracer)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(_bulletTracerPrefab, _tracerTransform.position, _tracerTransform.rotation) as GameObject;
-			gameObject.GetComponent<Rigidbody>().AddForce(_tracerDirection * _tracerSpeed, ForceMode.Impulse);
-			UnityEngine.Object.Destroy(gameObject, _lifeTime);
+			GameObject _tracerClone = Instantiate(_bulletTracerPrefab, _tracerTransform.position, _tracerTransform.rotation);
+			_tracerClone.GetComponent<Rigidbody>().AddForce(_tracerDirection * _tracerSpeed, ForceMode.Impulse);
+			Destroy(_tracerClone, _lifeTime);
 		}
 	}
 
@@ -670,15 +669,13 @@ public class FPSWeapon : MonoBehaviour
 
 	public void playBloodEffect(Vector3 _hitPoint, Vector3 _bloodNormal)
 	{
-		UnityEngine.Object.Instantiate(_bloodEffects[UnityEngine.Random.Range(0, _bloodEffects.Length)], _hitPoint, Quaternion.FromToRotation(Vector3.up, _bloodNormal));
+		Instantiate(_bloodEffects[Random.Range(0, _bloodEffects.Length)], _hitPoint, Quaternion.FromToRotation(Vector3.up, _bloodNormal));
 	}
 
 	private void FireOneShot(bool _shotGunFire = false)
 	{
-		Transform transform = ((!_aiming) ? _mainCamera.transform : _scopeCamera.transform);
-		Vector3 vector = transform.transform.TransformDirection(ShotDirection());
-		Vector3 position = transform.transform.position;
-		Ray ray = new Ray(position, vector);
+		Transform _shotTransform = !_aiming ? _mainCamera.transform : _scopeCamera.transform;
+		Ray ray = new Ray(_shotTransform.position, _shotTransform.TransformDirection(ShotDirection()));
 		ShotDemage shotDemage = new ShotDemage();
 		shotDemage._bulletForceDirection = _mainCamera.transform.forward;
 		shotDemage._bulletImpactFoce = _shotForce;
@@ -691,7 +688,7 @@ public class FPSWeapon : MonoBehaviour
 				if (EnemyAndPaths._enemyAndPaths.isLastEnemy)
 				{
 					_actionKillBullet.setTarget(hitInfo.point, _actionKillBullet.transform.position, shotDemage, hitInfo.transform, hitInfo.normal);
-					_actionKillBullet.gameObject.SetActive(value: true);
+					_actionKillBullet.gameObject.SetActive(true);
 				}
 				else
 				{
@@ -705,7 +702,7 @@ public class FPSWeapon : MonoBehaviour
 				if (EnemyAndPaths._enemyAndPaths.isLastEnemy)
 				{
 					_actionKillBullet.setTarget(hitInfo.point, _actionKillBullet.transform.position, shotDemage, hitInfo.transform, hitInfo.normal);
-					_actionKillBullet.gameObject.SetActive(value: true);
+					_actionKillBullet.gameObject.SetActive(true);
 				}
 				else
 				{
@@ -717,34 +714,32 @@ public class FPSWeapon : MonoBehaviour
 			{
 				shotDemage._shotHitPart = RAG_DOLL_BODY_PARTS.HEAD;
 				hitInfo.transform.SendMessage("MessageReceiver", shotDemage, SendMessageOptions.RequireReceiver);
-				UnityEngine.Object.Instantiate(_bloodEffects[UnityEngine.Random.Range(0, _bloodEffects.Length)], hitInfo.point, Quaternion.FromToRotation(Vector3.up, hitInfo.normal));
+				Instantiate(_bloodEffects[Random.Range(0, _bloodEffects.Length)], hitInfo.point, Quaternion.FromToRotation(Vector3.up, hitInfo.normal));
 			}
 			else
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(_genericImpactParticleReference, hitInfo.point, Quaternion.FromToRotation(Vector3.up, hitInfo.normal)) as GameObject;
-				gameObject.transform.parent = hitInfo.transform;
-				UnityEngine.Object.Destroy(gameObject, 2f);
+				GameObject _impactClone = Instantiate(_genericImpactParticleReference, hitInfo.point, Quaternion.FromToRotation(Vector3.up, hitInfo.normal));
+				_impactClone.transform.parent = hitInfo.transform;
+				Destroy(_impactClone, 2f);
 			}
 		}
 	}
 
 	private float GetWeaponDemage(float _distance)
 	{
-		return (_localWeaponDemageMode != DemageMode.ConstantDemange) ? (UnityEngine.Random.Range(_minDemage, _maxDemage) * (1f - _distance / _weaponRange)) : UnityEngine.Random.Range(_minDemage, _maxDemage);
+		return (_localWeaponDemageMode != DemageMode.ConstantDemange) ? (Random.Range(_minDemage, _maxDemage) * (1f - _distance / _weaponRange)) : Random.Range(_minDemage, _maxDemage);
 	}
 
 	private Vector3 ShotDirection()
 	{
-		float x = UnityEngine.Random.Range(-0.01f, 0.01f) * _spread / 1.5f;
-		float y = UnityEngine.Random.Range(-0.01f, 0.01f) * _spread / 1.5f;
+		float x = Random.Range(-0.01f, 0.01f) * _spread / 1.5f;
+		float y = Random.Range(-0.01f, 0.01f) * _spread / 1.5f;
 		return new Vector3(x, y, 1f);
 	}
 
 	private Color TargetInfo()
 	{
-		Vector3 direction = _mainCamera.transform.TransformDirection(Vector3.forward);
-		Vector3 position = _mainCamera.transform.position;
-		Ray ray = new Ray(position, direction);
+		Ray ray = new Ray(_mainCamera.transform.position, _mainCamera.transform.TransformDirection(Vector3.forward));
 		if (Physics.Raycast(ray, out RaycastHit hitInfo, _weaponRange, _localCullingMask))
 		{
 			if (hitInfo.collider.tag == "Head" || hitInfo.collider.tag == "Body")
@@ -790,7 +785,7 @@ public class FPSWeapon : MonoBehaviour
 		_weaponActive = false;
 		_localWeaponAnimations.StopReload();
 		_localWeaponManager._ready = false;
-		DisableWeaponStatus(_status: false);
+		DisableWeaponStatus(false);
 	}
 
 	private IEnumerator ReloadMagzine()
@@ -842,12 +837,12 @@ public class FPSWeapon : MonoBehaviour
 		yield return new WaitForSeconds(_localWeaponAnimations.GetHideTime());
 		_localWeaponManager._ready = false;
 		_localWeaponManager.EnableWeapon();
-		DisableWeaponStatus(_status: false);
+		DisableWeaponStatus(false);
 	}
 
 	private void DisableWeaponStatus(bool _status)
 	{
-		base.gameObject.SetActive(_status);
+		gameObject.SetActive(_status);
 	}
 
 	public float GetVaultTime()
