@@ -37,7 +37,7 @@ public class Bullets : MonoBehaviour
         {
             if (_targetTag == "Player")
             {
-                PlayerHealth._loclaPlayerHealth.DecreaseHealth();
+                PlayerHealth._localPlayerHealth.DecreaseHealth();
             }
             _isAvailable                    = true;
             return;

@@ -84,7 +84,7 @@ public class EnemyAndPaths : MonoBehaviour
         yield return new WaitForSeconds(_enemy.ENEMY_SHOOTING_AWAKENING_INTERVAL);
         while (_enemy._enemyHealth.gameObject.activeSelf)
         {
-            GeneralPoolManager._instance.FireBullet(_enemy._enemyHealth.transform.position, PlayerHealth._loclaPlayerHealth.transform.position, Vector3.zero, "Player");
+            GeneralPoolManager._instance.FireBullet(_enemy._enemyHealth.transform.position, PlayerHealth._localPlayerHealth.transform.position, Vector3.zero, "Player");
             yield return new WaitForSeconds(60f / _enemy.ENEMY_SHOOTING_INTENSITY);
         }
     }

@@ -312,15 +312,15 @@ public class FPSAnimations : MonoBehaviour
 
         if (_localMoveState == MoveStates.Walking || _localMoveState == MoveStates.Crouched)
         {
-            float a = Mathf.SmoothDamp(_cameraMoveAnimationsObjectReferece.transform.localRotation.y, Mathf.Sin(_motionAngle) * Mathf.Cos(_motionAngle) * (-1) * _animationScale, ref _yVelocity, 0.125f);
+            float _headBobAngle = Mathf.SmoothDamp(_cameraMoveAnimationsObjectReferece.transform.localRotation.y, Mathf.Sin(_motionAngle) * Mathf.Cos(_motionAngle) * (-1) * _animationScale, ref _yVelocity, 0.125f);
 
-            _cameraMoveAnimationsObjectReferece.transform.localRotation = Quaternion.Slerp(_cameraMoveAnimationsObjectReferece.transform.localRotation, Quaternion.Euler(a * _animationScale * 1.75f, Mathf.Sin(_motionAngle) * _animationScale / 2.5f, 0), Time.deltaTime * _speed);
+            _cameraMoveAnimationsObjectReferece.transform.localRotation = Quaternion.Slerp(_cameraMoveAnimationsObjectReferece.transform.localRotation, Quaternion.Euler(_headBobAngle * _animationScale * 1.75f, Mathf.Sin(_motionAngle) * _animationScale / 2.5f, 0), Time.deltaTime * _speed);
         }
         else if (_localMoveState == MoveStates.Running)
         {
-            float a = Mathf.SmoothDamp(_cameraMoveAnimationsObjectReferece.transform.localRotation.y, Mathf.Sin(_motionAngle) * Mathf.Cos(_motionAngle) * (-1) * _animationScale, ref _yVelocity, 0.125f);
+            float _headBobAngle = Mathf.SmoothDamp(_cameraMoveAnimationsObjectReferece.transform.localRotation.y, Mathf.Sin(_motionAngle) * Mathf.Cos(_motionAngle) * (-1) * _animationScale, ref _yVelocity, 0.125f);
 
-            _cameraMoveAnimationsObjectReferece.transform.localRotation = Quaternion.Slerp(_cameraMoveAnimationsObjectReferece.transform.localRotation, Quaternion.Euler(a * _animationScale * 2, Mathf.Sin(_motionAngle) * _animationScale / 2f, 0), Time.deltaTime * _speed);
+            _cameraMoveAnimationsObjectReferece.transform.localRotation = Quaternion.Slerp(_cameraMoveAnimationsObjectReferece.transform.localRotation, Quaternion.Euler(_headBobAngle * _animationScale * 2, Mathf.Sin(_motionAngle) * _animationScale / 2f, 0), Time.deltaTime * _speed);
         }
     }
 

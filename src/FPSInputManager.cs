@@ -287,17 +287,17 @@ public class FPSInputManager : MonoBehaviour
     {
         if (Input.touchCount > 0) 
         {
-            Touch _b = Input.GetTouch(0);
-            if (_touchRect.Contains(_b.position))
+            Touch _localTouch = Input.GetTouch(0);
+            if (_touchRect.Contains(_localTouch.position))
             {
 
-                switch (_b.phase)
+                switch (_localTouch.phase)
                 {
                     case TouchPhase.Began:
                         _deltaTouch = Vector3.zero;
                         break;
                     case TouchPhase.Moved:
-                        _deltaTouch = _b.deltaPosition * _touchSenstivity;
+                        _deltaTouch = _localTouch.deltaPosition * _touchSenstivity;
                         break;
                     case TouchPhase.Stationary:
                         _deltaTouch = Vector3.zero;

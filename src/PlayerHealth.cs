@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlayerHealth : MonoBehaviour {
 
-	public static PlayerHealth _loclaPlayerHealth = null;	
+	public static PlayerHealth _localPlayerHealth = null;	
 
 	[SerializeField][Header("Player Health")] private float _playerMaxHealth = 100f;	
 	[SerializeField] private float _bulletDemageFactor = 5f;
@@ -28,7 +28,7 @@ public class PlayerHealth : MonoBehaviour {
 	void Start ()
 	{
 		_currentHealth = _playerMaxHealth;
-		_loclaPlayerHealth = this;
+		_localPlayerHealth = this;
 		armorStatus ();
 		setInjectText ();
 	}

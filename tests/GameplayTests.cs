@@ -213,9 +213,9 @@ public class GameplayTests : GameTest
 		Do("wait 0.5");
 		Assert.Equal(new[] { "100", "095" }, new[] { Text("Health"), Text("Armor") });
 		for (int i = 0; i < 19; i++)
-			PlayerHealth._loclaPlayerHealth.DecreaseHealth();
+			PlayerHealth._localPlayerHealth.DecreaseHealth();
 		Assert.Equal(new[] { "100", "000" }, new[] { Text("Health"), Text("Armor") });
-		PlayerHealth._loclaPlayerHealth.DecreaseHealth();
+		PlayerHealth._localPlayerHealth.DecreaseHealth();
 		Assert.Equal("095", Text("Health"));
 	}
 
@@ -223,7 +223,7 @@ public class GameplayTests : GameTest
 	public void HitsShowBloodAMedicKitRestoresHealthAndDeathStopsTheSoundsAndLoses()
 	{
 		Level();
-		PlayerHealth health = PlayerHealth._loclaPlayerHealth;
+		PlayerHealth health = PlayerHealth._localPlayerHealth;
 		health.DecreaseHealth();
 		health.DecreaseHealth();
 		Assert.Equal("090", Text("Health"));
@@ -245,7 +245,7 @@ public class GameplayTests : GameTest
 	{
 		PlayerPrefs.SetInt("HEALTH_KIT", 0);
 		Level();
-		PlayerHealth._loclaPlayerHealth.DecreaseHealth();
+		PlayerHealth._localPlayerHealth.DecreaseHealth();
 		Do("call Player useHealthRestoreInjection");
 		Assert.Equal("095", Text("Health"));
 		Assert.Equal(0, IOStream.getAvailableMedicKits());
