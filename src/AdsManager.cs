@@ -67,8 +67,7 @@ public class AdsManager : MonoBehaviour
 		// Kept so the not-ready path and the close handler reload the same unit.
 		admobRewardedVideoID = rewardID;
 
-		string adUnitId = rewardID;
-		this.rewardBasedVideo.LoadAd(createAdRequest(), adUnitId);
+		this.rewardBasedVideo.LoadAd(createAdRequest(), rewardID);
 
 		// RewardBasedVideoAd is a singleton, so handlers should only be registered once.
 		if (rewardHandlersRegistered)
@@ -170,10 +169,8 @@ public class AdsManager : MonoBehaviour
 
 	public void initAdmobBanner(string admobID)
 	{
-		string adUnitId = admobID;
-
 		bannerView =
-			new BannerView(adUnitId, AdSize.Banner, BannerAtTop ? AdPosition.Top : AdPosition.Bottom);
+			new BannerView(admobID, AdSize.Banner, BannerAtTop ? AdPosition.Top : AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder()
 				.Build();
 
@@ -196,11 +193,10 @@ public class AdsManager : MonoBehaviour
 
 	public void initAdmobInterstitial(string interstitialID)
 	{
-		string adUnitId = interstitialID;
 		// Kept so the close handler can make a new ad for the same unit.
 		admobInterstitialID = interstitialID;
 
-		interstitial = new InterstitialAd(adUnitId);
+		interstitial = new InterstitialAd(interstitialID);
 		AdRequest request = new AdRequest.Builder()
 				.Build();
 
@@ -328,13 +324,13 @@ public class AdsManager : MonoBehaviour
 		if (UnityEngine.Advertisements.Advertisement.IsReady())
 		{
 			ShowOptions options = new ShowOptions();
-			options.resultCallback = HandleShowResult1;
+			options.resultCallback = HandleShowResult;
 
 			UnityEngine.Advertisements.Advertisement.Show(zoneId, options);
 		}
 	}
 
-	void HandleShowResult1(ShowResult result)
+	void HandleShowResult(ShowResult result)
 	{
 		switch (result)
 		{

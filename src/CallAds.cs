@@ -94,8 +94,7 @@ public class CallAds : MonoBehaviour
 
 	public void RequestRewardBasedVideo()
 	{
-		string adUnitId = admobRewardedVideoID;
-		this.rewardBasedVideo.LoadAd(createAdRequest(), adUnitId);
+		this.rewardBasedVideo.LoadAd(createAdRequest(), admobRewardedVideoID);
 	}
 
 	// Returns a plain ad request.

@@ -80,8 +80,7 @@ public class FPSFootsteps : MonoBehaviour
                 }
             }
 
-            MoveStates _localMovementStates = _localState;
-            float _localVolume = volumeLevelToUse(_localSurfaceIndex, _localMovementStates);
+            float _localVolume = volumeLevelToUse(_localSurfaceIndex, _localState);
 
             AudioClip _localAudioClip = audioClipToPlay(_localSurfaceIndex);
 

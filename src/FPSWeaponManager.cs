@@ -28,14 +28,8 @@ public class FPSWeaponManager: MonoBehaviour{
         else
             _ready = false;            
         
-        //Save the current selected weapon as a temporary variable.
-        int _tmp = _currentSelectedWeapon;
-        
         //Set the weapon to the next one or if we have reached the MAX weapon count set it back to 0.
-        _tmp = _tmp + 1 > 4 ? 0 : _tmp + 1;
-        
-        //Apply the weapon to current selected one.
-        _currentSelectedWeapon = _tmp;
+        _currentSelectedWeapon = _currentSelectedWeapon + 1 > 4 ? 0 : _currentSelectedWeapon + 1;
     
     }
     

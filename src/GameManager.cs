@@ -187,7 +187,7 @@ public class Gamemanager : MonoBehaviour
             {
                 _nextButton.SetActive(false);
             }
-            IOStream.addCoins((int)500);
+            IOStream.addCoins(500);
             _totalCoins.text                = IOStream.getAvailableGoldCoins().ToString();
             OpenDialog(GAME_DIALOGS.GAME_WIN);
         }

@@ -53,7 +53,7 @@ public class GeneralPoolManager : MonoBehaviour
         _bulletInstances                    = new Bullets[_bulletInstanceCount];
         for (int _i = 0; _i < _bulletInstanceCount; _i++)
         {
-            GameObject _obj                 = Instantiate(_bulletsPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject _obj                 = Instantiate(_bulletsPrefab, Vector3.zero, Quaternion.identity);
             _obj.transform.parent           = _bulletContainer;
             _bulletInstances[_i]            = _obj.GetComponent<Bullets>();
         }
