@@ -194,7 +194,7 @@ public class LocalItem : StoreItems {
 
 		else 
 		{
-			instance.NavigationManager(instance._navigationIndexes[4].gameObject);
+			instance.NavigationManager(instance._navigationIndexes[(int)StoreContentType.COINS].gameObject);
 			Debug.Log("Not Enough Coins");
 		}
 	}
@@ -637,8 +637,8 @@ public class MainMenuManager : MonoBehaviour {
 	{
 		if (PlayerPrefs.GetInt ("Defaults", 0) == 0)
 		{
-			IOStream.selectedItem (StoreContentType.WEAPONS, 0);
-			IOStream.defaultPurchaseItem (StoreContentType.WEAPONS, 0);
+			IOStream.selectedItem (StoreContentType.WEAPONS, INITIAL_ITEM_INDEX);
+			IOStream.defaultPurchaseItem (StoreContentType.WEAPONS, INITIAL_ITEM_INDEX);
 			PlayerPrefs.SetInt ("Defaults", 1);
 		}
 	}
@@ -649,7 +649,7 @@ public class MainMenuManager : MonoBehaviour {
 		PlayAudioShot (ButtonClick.Window_Open);
 		Navigtation (StoreContentType.WEAPONS);
 		_itemsContainer = _weapons;
-		InitializeInventory (_weapons[0], 0);
+		InitializeInventory (_weapons[INITIAL_ITEM_INDEX], INITIAL_ITEM_INDEX);
 		UpdateStoreHeader ();
 		_inAppStore.gameObject.SetActive (true);
 
@@ -677,21 +677,21 @@ public class MainMenuManager : MonoBehaviour {
 			PlayAudioShot (ButtonClick.Inner_Button_Click);
 			Navigtation (StoreContentType.WEAPONS);
 			_itemsContainer = _weapons;
-			InitializeInventory (_weapons[0], 0);
+			InitializeInventory (_weapons[INITIAL_ITEM_INDEX], INITIAL_ITEM_INDEX);
 			price_Obj.SetActive (true);
 			break;
 		case "Armor":
 			PlayAudioShot (ButtonClick.Inner_Button_Click);
 			Navigtation (StoreContentType.ARMOR);
 			_itemsContainer = _armor;
-			InitializeInventory (_armor[0], 0);
+			InitializeInventory (_armor[INITIAL_ITEM_INDEX], INITIAL_ITEM_INDEX);
 			price_Obj.SetActive (true);
 			break;
 		case "Health Pack":
 			PlayAudioShot (ButtonClick.Inner_Button_Click);
 			Navigtation (StoreContentType.HEALTH_KIT);
 			_itemsContainer = _healthPack;
-			InitializeInventory (_healthPack[0], 0);
+			InitializeInventory (_healthPack[INITIAL_ITEM_INDEX], INITIAL_ITEM_INDEX);
 			_mainMenuInstance._equipButton.SetActive (false);
 			price_Obj.SetActive (true);
 			break;
@@ -699,14 +699,14 @@ public class MainMenuManager : MonoBehaviour {
 			PlayAudioShot (ButtonClick.Inner_Button_Click);
 			Navigtation (StoreContentType.BULLETS);
 			_itemsContainer = _bullets;
-			InitializeInventory (_bullets[0], 0);
+			InitializeInventory (_bullets[INITIAL_ITEM_INDEX], INITIAL_ITEM_INDEX);
 			price_Obj.SetActive (true);
 			break;
 		case "Coins":
 			PlayAudioShot (ButtonClick.Inner_Button_Click);
 			Navigtation (StoreContentType.COINS);
 			_itemsContainer = _remoteItems;
-			InitializeInventory (_remoteItems[0], 0);
+			InitializeInventory (_remoteItems[INITIAL_ITEM_INDEX], INITIAL_ITEM_INDEX);
 			_mainMenuInstance._equipButton.SetActive (false);
 			price_Obj.SetActive (false);
 			break;
