@@ -499,14 +499,20 @@ public class FPSWeapon : MonoBehaviour
 	{
 		_nextFireTime = _fireRate + Time.time;
 		_firingTime = 0.1f + Time.time;
-		_remaingingAmmoCount--;
-		_usedBullets++;
-		_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
-		AvailableBulletsCheck();
+		UseRound();
 		FireOneShot();
 		StartCoroutine(FireEffects());
 		generalShootingAnimationPlayer();
 		PlayRecoil();
+	}
+
+	// Spends one round from the magazine, shows it and, past the level's own rounds, uses a bought one.
+	private void UseRound()
+	{
+		_remaingingAmmoCount--;
+		_usedBullets++;
+		_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
+		AvailableBulletsCheck();
 	}
 
 	private void AvailableBulletsCheck()
@@ -521,10 +527,7 @@ public class FPSWeapon : MonoBehaviour
 	{
 		_nextFireTime = _fireRate + Time.time;
 		_firingTime = 0.1f + Time.time;
-		_remaingingAmmoCount--;
-		_usedBullets++;
-		_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
-		AvailableBulletsCheck();
+		UseRound();
 		for (int i = 0; i < _pelletCount; i++)
 		{
 			FireOneShot();
@@ -547,10 +550,7 @@ public class FPSWeapon : MonoBehaviour
 		{
 			FireOneShot();
 			_firingTime = 0.1f + Time.time;
-			_remaingingAmmoCount--;
-			_usedBullets++;
-			_ammoCount.text = _remaingingAmmoCount + "/" + _remaingMagzineCount;
-			AvailableBulletsCheck();
+			UseRound();
 			StartCoroutine(FireEffects());
 			generalShootingAnimationPlayer();
 			PlayRecoil();
