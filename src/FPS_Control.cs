@@ -145,7 +145,8 @@ public class FPS_Control : MonoBehaviour {
 
     /// <summary>
     /// One physics step: ground check, movement and the jump, then the player's state,
-    /// stamina, crouch shape, ground sticking unless jumping and the footsteps while grounded.
+    /// stamina, crouch shape, ground sticking on the step that leaves the ground without a jump
+    /// and the footsteps while grounded.
     /// </summary>
 	void FixedUpdate(){
 
@@ -166,7 +167,7 @@ public class FPS_Control : MonoBehaviour {
 		setPlayerState();
 		updateStaminaAmmount();
 		checkCrouchedState();
-		if(!_jumping){
+		if(_previouslyGrounded && !_isGrounded && !_jumping){
 			StickToGroundHelper();
 		}
 

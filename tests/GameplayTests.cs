@@ -357,6 +357,11 @@ public class GameplayTests : GameTest
 		Do("wait 2");
 		Assert.False(body.isJumping);
 		Assert.Equal(1f, Obj("Player").transform.position.y, 3);
+		// A step off the barrel's top falls freely and lands on the gravel.
+		Obj("Player").transform.position = new Vector3(6f, 3f, 15f);
+		Do("axis Vertical 0.5", "wait 1.5");
+		Assert.Equal(1f, Obj("Player").transform.position.y, 3);
+		Assert.Equal(0.6f, steps.volume, 3);
 	}
 
 	[Fact]
